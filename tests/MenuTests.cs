@@ -64,16 +64,19 @@ public class MenuTests {
 		Assert.Equal(SequencerLevelCluster.ClusterEnum.LevelCluster2, menu.ShownWorld.MyCluster);
 		Engine.Frames(1.2f);
 
-		menu.Sequencer.BackButtonPressed();
-		Assert.Equal(SequencerLevelCluster.ClusterEnum.LevelCluster1, menu.ShownWorld.MyCluster);
-		menu.Sequencer.BackButtonPressed();
+		menu.Sequencer.ForwardButtonPressed();
+		Assert.Equal(SequencerLevelCluster.ClusterEnum.LevelCluster3, menu.ShownWorld.MyCluster);
+		menu.Sequencer.ForwardButtonPressed();
 		menu.Sequencer.PlayButtonPressed();
-		Assert.Equal(SequencerLevelCluster.ClusterEnum.LevelCluster1, menu.ShownWorld.MyCluster);
+		Assert.Equal(SequencerLevelCluster.ClusterEnum.LevelCluster3, menu.ShownWorld.MyCluster);
 		Assert.Same(menu.Sequencer.BtnPressFailed, menu.MenuCam.GetComponent<AudioSource>().clip);
 		Assert.True(menu.Music.isPlaying);
 
 		Engine.Frames(1.2f);
-		Assert.Same(menu.Clusters[0].ClusterMusic, menu.Music.clip);
+		Assert.Same(menu.Clusters[2].ClusterMusic, menu.Music.clip);
+		menu.Sequencer.ForwardButtonPressed();
+		Assert.Equal(SequencerLevelCluster.ClusterEnum.LevelCluster1, menu.ShownWorld.MyCluster);
+		Engine.Frames(1.2f);
 		menu.Sequencer.BackButtonPressed();
 		Assert.Equal(SequencerLevelCluster.ClusterEnum.LevelCluster3, menu.ShownWorld.MyCluster);
 		Assert.Same(menu.Clusters[2], menu.Sequencer.GetCurrentCluster());
