@@ -12,7 +12,6 @@ public class PersistentAudioController : MonoBehaviour
 
 	public float FadeTime = 1.0f;
 	private AudioSource myAudioSource;
-	private AudioClip lastClip;
 	private AudioClip nextClip;
 	private float fadeTimer;
 	private bool isFading = false;
@@ -62,12 +61,12 @@ public class PersistentAudioController : MonoBehaviour
 
 	internal void PopulateSequencerFromOutsideAndPlay()
 	{
-		play(lastClip);
+		// The source still holds the music of the last world started.
+		play(myAudioSource.clip);
 	}
 
 	private void play(AudioClip clip)
 	{
-		lastClip = clip;
 		myAudioSource.clip = clip;
 		myAudioSource.volume = 1;
 		myAudioSource.Play();
