@@ -161,6 +161,13 @@ public class MenuTests {
 		Engine.Touch(icon, TouchPhase.Ended);
 		Assert.Null(Application.loadedLevelName);
 
+		// A second finger down for a pinch ends the press without opening the icon.
+		Engine.Touch(icon, TouchPhase.Began);
+		Input.touches = new[] { new Touch { position = icon, phase = TouchPhase.Stationary }, new Touch { position = icon, phase = TouchPhase.Began } };
+		Engine.Frame();
+		Input.touches = new Touch[0];
+		Assert.Null(Application.loadedLevelName);
+
 		Engine.Frames(2);
 		menu.TapIcon(1);
 		Assert.Equal("Level2", Application.loadedLevelName);

@@ -210,9 +210,10 @@ public class MultiControlEvent : MonoBehaviour
                     move();
                 }
             }
-            // A second finger ends the drag so pinches are not read as scrolls.
+            // A second finger ends the drag so pinches are not read as scrolls or taps.
             if (Input.touchCount > 1 && isMoving)
             {
+                isTap = false;
                 stop();
             }
 
