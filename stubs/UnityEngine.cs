@@ -77,7 +77,14 @@ namespace UnityEngine {
 		/// One finger at a screen point in the given phase, for one frame.
 		/// </summary>
 		public static void Touch(Vector3 point, TouchPhase phase) {
-			Input.touches = new[] { new Touch { position = point, phase = phase } };
+			Touches(new Touch { position = point, phase = phase });
+		}
+
+		/// <summary>
+		/// These fingers down, for one frame.
+		/// </summary>
+		public static void Touches(params Touch[] fingers) {
+			Input.touches = fingers;
 			Frame();
 			Input.touches = new Touch[0];
 		}

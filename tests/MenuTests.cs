@@ -163,9 +163,7 @@ public class MenuTests {
 
 		// A second finger down for a pinch ends the press without opening the icon.
 		Engine.Touch(icon, TouchPhase.Began);
-		Input.touches = new[] { new Touch { position = icon, phase = TouchPhase.Stationary }, new Touch { position = icon, phase = TouchPhase.Began } };
-		Engine.Frame();
-		Input.touches = new Touch[0];
+		Engine.Touches(new Touch { position = icon, phase = TouchPhase.Stationary }, new Touch { position = icon, phase = TouchPhase.Began });
 		Assert.Null(Application.loadedLevelName);
 
 		Engine.Frames(2);
