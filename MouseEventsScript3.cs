@@ -93,23 +93,23 @@ public class MouseEventsScript3 : MonoBehaviour {
 			cur = transform.position.x % gridSpace;
 			Debug.Log(velocity);
 			if (cur != 0) {
-				float next = default(float);
+				float next;
 				// Positive velocity means the last drag step went toward negative x, so it snaps
 				// one slot further, to -34 in that example.
 				if (velocity > 0) {
 					next = transform.position.x - (cur + gridSpace);
-					System.Collections.Hashtable _Hash1 = new Hash();
-					_Hash1.Add("x", next);
-					_Hash1.Add("time", 1);
-					_Hash1.Add("transition", "easeOutExpo");
-					iTween.MoveTo(gameObject, _Hash1);
+					System.Collections.Hashtable tweenArgs = new Hash();
+					tweenArgs.Add("x", next);
+					tweenArgs.Add("time", 1);
+					tweenArgs.Add("transition", "easeOutExpo");
+					iTween.MoveTo(gameObject, tweenArgs);
 				} else {
 					next = transform.position.x - (cur);
-					System.Collections.Hashtable _Hash2 = new Hash();
-					_Hash2.Add("x", next);
-					_Hash2.Add("time", 1);
-					_Hash2.Add("transition", "easeOutExpo");
-					iTween.MoveTo(gameObject, _Hash2);
+					System.Collections.Hashtable tweenArgs = new Hash();
+					tweenArgs.Add("x", next);
+					tweenArgs.Add("time", 1);
+					tweenArgs.Add("transition", "easeOutExpo");
+					iTween.MoveTo(gameObject, tweenArgs);
 				}
 				dragEnded = false;
 			} else {

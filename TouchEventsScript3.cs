@@ -81,21 +81,21 @@ public class TouchEventsScript3 : MonoBehaviour {
 			// slot -17.
 			cur = transform.position.x % gridSpace;
 			if (cur != 0) {
-				float next = default(float);
+				float next;
 				if (velocity > 0) {
 					next = transform.position.x - (cur + gridSpace);
-					System.Collections.Hashtable _Hash3 = new Hash();
-					_Hash3.Add("x", next);
-					_Hash3.Add("time", 0.8f);
-					_Hash3.Add("transition", "easeOutCubic");
-					iTween.MoveTo(gameObject, _Hash3);
+					System.Collections.Hashtable tweenArgs = new Hash();
+					tweenArgs.Add("x", next);
+					tweenArgs.Add("time", 0.8f);
+					tweenArgs.Add("transition", "easeOutCubic");
+					iTween.MoveTo(gameObject, tweenArgs);
 				} else {
 					next = transform.position.x - (cur);
-					System.Collections.Hashtable _Hash4 = new Hash();
-					_Hash4.Add("x", next);
-					_Hash4.Add("time", 0.8f);
-					_Hash4.Add("transition", "easeOutCubic");
-					iTween.MoveTo(gameObject, _Hash4);
+					System.Collections.Hashtable tweenArgs = new Hash();
+					tweenArgs.Add("x", next);
+					tweenArgs.Add("time", 0.8f);
+					tweenArgs.Add("transition", "easeOutCubic");
+					iTween.MoveTo(gameObject, tweenArgs);
 				}
 			}
 		}
