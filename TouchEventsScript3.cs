@@ -11,7 +11,7 @@ public class TouchEventsScript3 : MonoBehaviour {
 	
 	private Vector3 offset;
 	
-	private Vector2 mouseStartPos;
+	private Vector2 touchStartPos;
 	
 	private float velocity;
 	
@@ -33,15 +33,15 @@ public class TouchEventsScript3 : MonoBehaviour {
 		iTween.Stop();
 		screenSpace = Camera.main.WorldToScreenPoint(transform.position);
 		offset = transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.touches[0].position.x, Input.touches[0].position.y, screenSpace.z));
-		mouseStartPos = new Vector2(Input.touches[0].position.x, Input.touches[0].position.y);
+		touchStartPos = new Vector2(Input.touches[0].position.x, Input.touches[0].position.y);
 		isTap = true;
 	}
 	
 	public virtual void TouchMoved() {
 		if (isTap) {
-			float mouseDist;
-			mouseDist = Vector2.Distance(mouseStartPos, new Vector2(Input.touches[0].position.x, Input.touches[0].position.y));
-			if (mouseDist > tapThreshold) {
+			float touchDist;
+			touchDist = Vector2.Distance(touchStartPos, new Vector2(Input.touches[0].position.x, Input.touches[0].position.y));
+			if (touchDist > tapThreshold) {
 				isTap = false;
 			}
 		} else {
