@@ -44,18 +44,15 @@ public class MouseEventsScript3 : MonoBehaviour {
 	
 	public virtual void OnMouseDrag() {
 		if (isTap) {
-			float mouseDist;
-			mouseDist = Vector2.Distance(mouseStartPos, new Vector2(Input.mousePosition.x, Input.mousePosition.y));
+			float mouseDist = Vector2.Distance(mouseStartPos, new Vector2(Input.mousePosition.x, Input.mousePosition.y));
 			// Movement starts only after the pointer travels more than tapThreshold pixels;
 			// shorter presses stay a tap.
 			if (mouseDist > tapThreshold) {
 				isTap = false;
 			}
 		} else {
-			Vector3 curScreenSpace;
-			curScreenSpace = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenSpace.z);
-			Vector3 curPos;
-			curPos = Camera.main.ScreenToWorldPoint(curScreenSpace) + offset;
+			Vector3 curScreenSpace = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenSpace.z);
+			Vector3 curPos = Camera.main.ScreenToWorldPoint(curScreenSpace) + offset;
 			velocity = transform.position.x - curPos.x;
 			// Past x=0 the position grows with the square root, giving resistance: a raw 16 moves
 			// only to 4.
@@ -67,8 +64,7 @@ public class MouseEventsScript3 : MonoBehaviour {
 			// -54.
 			if (curPos.x < -(gridSpace * (gridCount - 1))) {
 				velocity = -1;
-				float dx;
-				dx = -(gridSpace * (gridCount - 1)) - curPos.x;
+				float dx = -(gridSpace * (gridCount - 1)) - curPos.x;
 				curPos.x = -Mathf.Pow(dx, 0.5f) - gridSpace * (gridCount - 1);
 			}
 			if (curPos.x != 0) {
@@ -87,10 +83,9 @@ public class MouseEventsScript3 : MonoBehaviour {
 	
 	public virtual void Update() {
 		if (dragEnded) {
-			float cur;
 			// C# % keeps the sign of x, so for x=-20 and gridSpace 17 cur is -3 and the else
 			// branch lands on -17.
-			cur = transform.position.x % gridSpace;
+			float cur = transform.position.x % gridSpace;
 			Debug.Log(velocity);
 			if (cur != 0) {
 				float next;

@@ -147,9 +147,7 @@ public class MultiControlEvent : MonoBehaviour
 			Vector3 screenSpaceClick = MyCam.ScreenToWorldPoint(new Vector3(controllerPoint.x,controllerPoint.y, z));
 			Debug.DrawLine(screenSpaceClick, screenSpaceClick + (Vector3.forward *10), Color.red, 2.0f);
 			Ray ray = new Ray(screenSpaceClick, Vector3.forward * 10);
-			RaycastHit[] hits;
-
-			hits = Physics.RaycastAll(ray);
+			RaycastHit[] hits = Physics.RaycastAll(ray);
 			foreach(RaycastHit hit in hits){
 				StateController.SetMainMenuX(this.transform.position.x);
 				// Position is saved before each event so the menu reopens where it was left;

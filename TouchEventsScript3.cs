@@ -39,16 +39,13 @@ public class TouchEventsScript3 : MonoBehaviour {
 	
 	public virtual void TouchMoved() {
 		if (isTap) {
-			float touchDist;
-			touchDist = Vector2.Distance(touchStartPos, new Vector2(Input.touches[0].position.x, Input.touches[0].position.y));
+			float touchDist = Vector2.Distance(touchStartPos, new Vector2(Input.touches[0].position.x, Input.touches[0].position.y));
 			if (touchDist > tapThreshold) {
 				isTap = false;
 			}
 		} else {
-			Vector3 curScreenSpace;
-			curScreenSpace = new Vector3(Input.touches[0].position.x, Input.touches[0].position.y, screenSpace.z);
-			Vector3 curPos;
-			curPos = Camera.main.ScreenToWorldPoint(curScreenSpace) + offset;
+			Vector3 curScreenSpace = new Vector3(Input.touches[0].position.x, Input.touches[0].position.y, screenSpace.z);
+			Vector3 curPos = Camera.main.ScreenToWorldPoint(curScreenSpace) + offset;
 			// Velocity keeps only the last moved step, so the snap direction follows the final
 			// motion, not the whole drag.
 			velocity = gameObject.transform.position.x - curPos.x;
@@ -61,8 +58,7 @@ public class TouchEventsScript3 : MonoBehaviour {
 			// Matching resistance past -gridSpace*(gridCount-1); raw -55 with defaults gives -53.
 			if (curPos.x < -(gridSpace * (gridCount - 1))) {
 				velocity = -1;
-				float dx;
-				dx = -(gridSpace * (gridCount - 1)) - curPos.x;
+				float dx = -(gridSpace * (gridCount - 1)) - curPos.x;
 				curPos.x = -Mathf.Pow(dx, 0.5f) - gridSpace * (gridCount - 1);
 			}
 			if (curPos.x != 0) {
@@ -76,10 +72,9 @@ public class TouchEventsScript3 : MonoBehaviour {
 			Debug.Log("Tap!");
 			isTap = false;
 		} else {
-			float cur;
 			// cur has the sign of x, so for x=-20 it is -3 and subtracting it lands exactly on
 			// slot -17.
-			cur = transform.position.x % gridSpace;
+			float cur = transform.position.x % gridSpace;
 			if (cur != 0) {
 				float next;
 				if (velocity > 0) {

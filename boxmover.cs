@@ -12,8 +12,7 @@ public class boxmover : MonoBehaviour {
 	
 	public virtual void Update() {
 		if (Input.touchCount == 1) {
-			Vector3 touchVector;
-			touchVector = Camera.main.ScreenToWorldPoint(new Vector3(Input.touches[0].position.x, Input.touches[0].position.y, 70));
+			Vector3 touchVector = Camera.main.ScreenToWorldPoint(new Vector3(Input.touches[0].position.x, Input.touches[0].position.y, 70));
 			transform.position = new Vector3(touchVector.x, touchVector.y, 70);
 		}
 	}
