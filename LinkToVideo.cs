@@ -19,8 +19,7 @@ public class LinkToVideo : MonoBehaviour {
 
 		// Taps before unlock are dropped, not queued.
 		if (!isLocked) {
-			string url = MovieToPlay;
-			Handheld.PlayFullScreenMovie (url, Color.black, FullScreenMovieControlMode.Full);
+			Handheld.PlayFullScreenMovie (MovieToPlay, Color.black, FullScreenMovieControlMode.Full);
 		}
 	}
 
