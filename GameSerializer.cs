@@ -8,7 +8,7 @@ public class GameSerializer
 		string output = string.Empty;
 
 		// Field order here must match the indices read back in GetSerializedLevelFromSplitString.
-		string[] array = new string[4] 
+		string[] fields = new string[4] 
 		{ 
 			value.Name.ToString (), 
 			value.FilterStep.ToString (), 
@@ -17,10 +17,10 @@ public class GameSerializer
 		};
 		// Joins with ";" between fields only, e.g. four fields give three separators and no
 		// trailing one.
-		for( int i = 0; i <= array.Length -1; i++ )
+		for( int i = 0; i <= fields.Length -1; i++ )
 		{
-			output += array[i];
-			if( i != array.Length -1 )
+			output += fields[i];
+			if( i != fields.Length -1 )
 			{
 				output+= ";";   
 			}
@@ -32,14 +32,14 @@ public class GameSerializer
 	{
 		// Expects at least four fields; fewer throws IndexOutOfRange, and a bad name, number or
 		// bool throws from Parse/Convert.
-		string[] tempArray = value.Split(';');
+		string[] fields = value.Split(';');
 		
 		SerializedLevel output = new SerializedLevel 
 		{
-			Name =			(GameEnum.LevelEnum) Enum.Parse(typeof(GameEnum.LevelEnum), tempArray[0], true),
-			FilterStep =			Convert.ToInt32(tempArray[1]),
-			IsSoundOn =		Convert.ToBoolean (tempArray[2]),
-			IsCompleted =	Convert.ToBoolean (tempArray[3])
+			Name =			(GameEnum.LevelEnum) Enum.Parse(typeof(GameEnum.LevelEnum), fields[0], true),
+			FilterStep =			Convert.ToInt32(fields[1]),
+			IsSoundOn =		Convert.ToBoolean (fields[2]),
+			IsCompleted =	Convert.ToBoolean (fields[3])
 		};
 
 		return output;
