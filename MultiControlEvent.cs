@@ -15,7 +15,7 @@ public class MultiControlEvent : MonoBehaviour
 	private Vector3 screenSpace;
 	private Vector3 offset;
 
-	private Vector2 mouseStartPos;
+	private Vector2 controllerStartPoint;
 
 	private Vector3 controllerPoint;
 
@@ -89,7 +89,7 @@ public class MultiControlEvent : MonoBehaviour
 		// Offset keeps the grab point under the finger so the menu does not jump to the touch.
 		offset = transform.position - MyCam.ScreenToWorldPoint(new Vector3(controllerPoint.x, controllerPoint.y, screenSpace.z));
 
-		mouseStartPos = controllerPoint;
+		controllerStartPoint = controllerPoint;
 		isTap = true;
 		isMoving = true;
 	}
@@ -100,7 +100,7 @@ public class MultiControlEvent : MonoBehaviour
 		{
 			if ( isTap )
 			{
-				float tapDistance = Vector2.Distance( mouseStartPos, controllerPoint );
+				float tapDistance = Vector2.Distance( controllerStartPoint, controllerPoint );
 
 				// A press stays a tap until it moves more than tapThresholdPercent of screen
 				// width, e.g. 2% of 1000 px is 20 px.
@@ -144,9 +144,9 @@ public class MultiControlEvent : MonoBehaviour
 		if (isTap) 
 		{
 			float z = 10.0f;
-			Vector3 screenSpaceClick = MyCam.ScreenToWorldPoint(new Vector3(controllerPoint.x,controllerPoint.y, z));
-			Debug.DrawLine(screenSpaceClick, screenSpaceClick + (Vector3.forward *10), Color.red, 2.0f);
-			Ray ray = new Ray(screenSpaceClick, Vector3.forward * 10);
+			Vector3 worldClickPoint = MyCam.ScreenToWorldPoint(new Vector3(controllerPoint.x,controllerPoint.y, z));
+			Debug.DrawLine(worldClickPoint, worldClickPoint + (Vector3.forward *10), Color.red, 2.0f);
+			Ray ray = new Ray(worldClickPoint, Vector3.forward * 10);
 			RaycastHit[] hits = Physics.RaycastAll(ray);
 			foreach(RaycastHit hit in hits){
 				StateController.SetMainMenuX(this.transform.position.x);
